@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CharacterScript : MonoBehaviour
+{
+	public int Boost;
+}
