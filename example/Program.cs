@@ -10,6 +10,7 @@ string line;
 while((line = Console.ReadLine()) != null)
 {
 	string[] words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+	GameObject target = words.Length < 2 ? null : GameObject.Find(words[0]);
 	try
 	{
 		if(words.Length < 2)
@@ -19,10 +20,10 @@ while((line = Console.ReadLine()) != null)
 		else if(words[0] == "wait")
 			for(int frame = 0; frame < Math.Round(double.Parse(words[1]) * 10); frame++)
 				Engine.Frame(0.1f);
-		else if(GameObject.Find(words[0]) == null)
+		else if(target == null)
 			Console.WriteLine("No active object " + words[0]);
 		else
-			GameObject.Find(words[0]).SendMessage(words[1], words.Length > 2 ? words[2] : null);
+			target.SendMessage(words[1], words.Length > 2 ? words[2] : null);
 	}
 	catch(Exception e)
 	{
