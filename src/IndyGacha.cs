@@ -114,13 +114,13 @@ public class IndyGacha : MonoBehaviour
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localRotation = Quaternion.identity;
 		go.transform.localScale = Vector3.one;
-		// Despite its name, this is true when ads are disabled, which makes the re-roll free.
-		bool canDisplayAd = GameManager.Instance.AreAdsDisabled();
+		// With ads disabled the re-roll is free.
+		bool adsDisabled = GameManager.Instance.AreAdsDisabled();
 		// A re-roll result never offers another re-roll.
-		bool activateRerollButton = !reRoll && (HyperCubePlatform.Instance.IsRewardedVideoAvailible("GachaReRollReward") || canDisplayAd);
+		bool activateRerollButton = !reRoll && (HyperCubePlatform.Instance.IsRewardedVideoAvailible("GachaReRollReward") || adsDisabled);
 
-		ReRollOnBTN_wad.SetActive(!canDisplayAd);
-		ReRollOnBTN_free.SetActive(canDisplayAd);
+		ReRollOnBTN_wad.SetActive(!adsDisabled);
+		ReRollOnBTN_free.SetActive(adsDisabled);
 
 		ReRollOnBTN_wad.GetComponent<ButtonBehaviour>().Interactable = activateRerollButton;
 		ReRollOnBTN_free.GetComponent<ButtonBehaviour>().Interactable = activateRerollButton;
@@ -165,8 +165,8 @@ public class IndyGacha : MonoBehaviour
 	public void OnChangeClicked()
 	{
 		_isClosable = false;
-		bool canDisplayAd = GameManager.Instance.AreAdsDisabled();
-		if(!canDisplayAd)
+		bool adsDisabled = GameManager.Instance.AreAdsDisabled();
+		if(!adsDisabled)
 			HyperCubePlatform.Instance.DisplayRewardedVideo("GachaReRollReward", AdFinishedCallback);
 		else
 			Reroll();
