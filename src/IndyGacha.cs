@@ -52,16 +52,15 @@ public class IndyGacha : MonoBehaviour
 		GameGameObject.SetActive(false);
 		GachaGameObject.SetActive(true);
 		List<string> adChars = new List<string>();
-		HyperCubeGameSaveContainer _saveContainer = HyperCubeSaveManager.Instance.GameSaveContainer;
 		GameConfig _config = LocalRegistryManager.GetLocalRegistry().Config;
-		GameProgressData _gameSave = _saveContainer.GameSave;
+		GameProgressData _gameSave = HyperCubeSaveManager.Instance.GameSaveContainer.GameSave;
 
 		// The pool holds every character offer except the default one. An empty pool would make
 		// the draw below fail.
 		foreach (Offer offer in _config.Offers)
 		{
 			if (offer.Content == "Character" && offer.Id != "Indy")
-				adChars.Add(offer.Id as string);
+				adChars.Add(offer.Id);
 		}
 		_charcaterGiven = null;
 		UnityEngine.GameObject go = null;
@@ -144,9 +143,7 @@ public class IndyGacha : MonoBehaviour
 	public void OnOKClicked()
 	{
 		_isClosable = false;
-		GameConfig _config = LocalRegistryManager.GetLocalRegistry().Config;
-		HyperCubeGameSaveContainer _saveContainer = HyperCubeSaveManager.Instance.GameSaveContainer;
-		GameProgressData _gameSave = _saveContainer.GameSave;
+		GameProgressData _gameSave = HyperCubeSaveManager.Instance.GameSaveContainer.GameSave;
 		AnalyticsManager.Instance.TrackDesign("CharacterUnlocked", _gameSave.OwnedCharacters.Count, new Dictionary<string, object> { { "CountOfCharacters", _gameSave.OwnedCharacters.Count.ToString() } });
 		// The count minus one leaves out the starting character.
 		HyperCubePlatform.Instance.ReportAchievementSignal("UnlockedAdventurers", _gameSave.OwnedCharacters.Count - 1, true, false);
@@ -193,8 +190,7 @@ public class IndyGacha : MonoBehaviour
 		GachaAnimatior.SetTrigger("Rewind"); // rewind animation then display again
 		if (!_givenCharIsOwned)
 		{
-			HyperCubeGameSaveContainer _saveContainer = HyperCubeSaveManager.Instance.GameSaveContainer;
-			_saveContainer.GameSave.OwnedCharacters.Remove(_charcaterGiven);
+			HyperCubeSaveManager.Instance.GameSaveContainer.GameSave.OwnedCharacters.Remove(_charcaterGiven);
 		}
 		GameManager.Instance.MenuController.GachaReRoll();
     }
